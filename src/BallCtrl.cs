@@ -7,7 +7,7 @@ using UnityEngine;
 public class BallCtrl : MonoBehaviour {
 
 	Vector3 vt;
-	bool  ballDoun = false;
+	bool  ballDown = false;
 
 	public float xspeed = 300.0f;
 	public float yspeed = 300.0f;
@@ -27,7 +27,7 @@ public class BallCtrl : MonoBehaviour {
 
 	/// <summary>
 	/// f true serves from y=10 heading down with negative speeds; false serves from the origin
-	/// heading up. ballDoun records which paddle may hit next.
+	/// heading up. ballDown records which paddle may hit next.
 	/// </summary>
 	public void FireBall(bool f) {
 		gameObject.rigidbody.velocity = Vector3.zero;
@@ -40,7 +40,7 @@ public class BallCtrl : MonoBehaviour {
 			yspeed = yspeedInit;
 			gameObject.transform.position = new Vector3 ( 0.0f, 0.0f, 0.0f );
 		}
-		ballDoun = f;
+		ballDown = f;
 		gameObject.rigidbody.AddForce( new Vector3( xspeed, yspeed, 0.0f  ), ForceMode.Force );
 	}
 
@@ -54,7 +54,7 @@ public class BallCtrl : MonoBehaviour {
 			xspeed = -xspeed;
 			xspeed += Random.Range (-10.0f, 10.0f);
 			gameObject.rigidbody.AddForce (new Vector3 (xspeed, yspeed, 0.0f), ForceMode.Force);
-		} else if (c.gameObject.tag == "PLAYER1" && ballDoun == true) {
+		} else if (c.gameObject.tag == "PLAYER1" && ballDown == true) {
 			Debug.Log ("Player");
 			gameObject.rigidbody.velocity = Vector3.zero;
 			yspeed = -yspeed;
@@ -74,8 +74,8 @@ public class BallCtrl : MonoBehaviour {
 			}
 			Debug.Log(yspeed);
 			gameObject.rigidbody.AddForce (new Vector3 (xspeed, yspeed, 0.0f), ForceMode.Force);
-			ballDoun = false;
-		} else if (c.gameObject.tag == "PLAYER2" && ballDoun == false) {
+			ballDown = false;
+		} else if (c.gameObject.tag == "PLAYER2" && ballDown == false) {
 			Debug.Log ("Player");
 			gameObject.rigidbody.velocity = Vector3.zero;
 			yspeed = -yspeed;
@@ -92,7 +92,7 @@ public class BallCtrl : MonoBehaviour {
 			}
 			Debug.Log(yspeed);
 			gameObject.rigidbody.AddForce (new Vector3 (xspeed, yspeed, 0.0f), ForceMode.Force);
-			ballDoun = true;
+			ballDown = true;
 		}
 
 	}
