@@ -26,12 +26,12 @@ public class BallCtrl : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// f true serves from y=10 heading down with negative speeds; false serves from the origin
+	/// down true serves from y=10 heading down with negative speeds; false serves from the origin
 	/// heading up. ballDown records which paddle may hit next.
 	/// </summary>
-	public void FireBall(bool f) {
+	public void FireBall(bool down) {
 		gameObject.rigidbody.velocity = Vector3.zero;
-		if (f == true) { 
+		if (down == true) { 
 			xspeed = -xspeedInit;
 			yspeed = -yspeedInit;
 			gameObject.transform.position = new Vector3 ( 0.0f, 10.0f, 0.0f );
@@ -40,7 +40,7 @@ public class BallCtrl : MonoBehaviour {
 			yspeed = yspeedInit;
 			gameObject.transform.position = new Vector3 ( 0.0f, 0.0f, 0.0f );
 		}
-		ballDown = f;
+		ballDown = down;
 		gameObject.rigidbody.AddForce( new Vector3( xspeed, yspeed, 0.0f  ), ForceMode.Force );
 	}
 
