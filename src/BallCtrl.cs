@@ -38,7 +38,7 @@ public class BallCtrl : MonoBehaviour {
 		} else {
 			xspeed = xspeedInit;
 			yspeed = yspeedInit;
-			gameObject.transform.position = new Vector3 ( 0.0f, 0.0f, 0.0f );
+			gameObject.transform.position = Vector3.zero;
 		}
 		ballDown = down;
 		gameObject.rigidbody.AddForce( new Vector3( xspeed, yspeed, 0.0f  ), ForceMode.Force );
